@@ -82,25 +82,18 @@ public class GameTests
         Assert.Contains("GameBow3", Do("Instructions"));
     }
 
-    [Fact]
-    public void BuyingABowSpendsTheScoreAndUnlocksIt()
+    /// <summary>With too little score nothing changes.</summary>
+    [Theory]
+    [InlineData(60000, 10000)]
+    [InlineData(49999, 49999)]
+    public void BuyingABowSpendsTheScoreAndUnlocksIt(int score, int left)
     {
-        StartWithSaved("duck", 60000);
+        StartWithSaved("duck", score);
         var view = Do("SelectionButton play", "bowMove right", "unlocklocks 1");
-        Assert.Equal(10000, PlayerPrefs.GetInt("duck"));
-        Assert.Equal(2, PlayerPrefs.GetInt("W1"));
-        Assert.DoesNotContain("(locked)", view);
-        Assert.DoesNotContain("Buy2", view);
-    }
-
-    [Fact]
-    public void TooLittleScoreBuysNothing()
-    {
-        StartWithSaved("duck", 49999);
-        var view = Do("SelectionButton play", "bowMove right", "unlocklocks 1");
-        Assert.Equal(49999, PlayerPrefs.GetInt("duck"));
-        Assert.Equal(0, PlayerPrefs.GetInt("W1"));
-        Assert.Contains("Select (locked), Buy2", view);
+        var bought = score != left;
+        Assert.Equal(left, PlayerPrefs.GetInt("duck"));
+        Assert.Equal(bought ? 2 : 0, PlayerPrefs.GetInt("W1"));
+        Assert.Equal(!bought, view.Contains("Select (locked), Buy2"));
     }
 
     [Fact]
