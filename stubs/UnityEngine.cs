@@ -149,7 +149,6 @@ namespace UnityEngine
         public Quaternion rotation;
         public Transform parent { get; private set; }
         internal readonly List<Transform> children = new List<Transform>();
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public void SetParent(Transform newParent)
         {
