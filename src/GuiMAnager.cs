@@ -103,8 +103,13 @@ public class GuiMAnager : MonoBehaviour
         }
         else if (btn == 2)
         {
-            // Leaving the mode panel back to bow selection restarts the count at the first bow.
+            // Leaving the mode panel back to bow selection restarts the count and the view at the
+            // first bow.
+            ArrowBow[bownum - 1].SetActive(false);
             bownum = 1;
+            ArrowBow[0].SetActive(true);
+            Selectionbtn[0].SetActive(false);
+            Selectionbtn[1].SetActive(true);
             Panels[1].SetActive(false);
             Panels[3].SetActive(true);
             Camera.SetActive(false);
@@ -128,7 +133,7 @@ public class GuiMAnager : MonoBehaviour
             Panels[0].SetActive(false);
             Panels[3].SetActive(true);
             // bownum was just set to 1, so the block below always runs. It resets the bow view to
-            // the first bow with every buy button hidden.
+            // the first bow with the right arrow shown and every buy button hidden.
             bownum = 1;
             Camera.SetActive(false);
             if (bownum == 1)
@@ -143,6 +148,7 @@ public class GuiMAnager : MonoBehaviour
                 BuyBtn[2].SetActive(false);
                 BuyBtn[3].SetActive(false);
                 Selectionbtn[0].SetActive(false);
+                Selectionbtn[1].SetActive(true);
 
                 weaponbtn.GetComponent<Button>().interactable = true;
 

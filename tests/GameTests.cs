@@ -78,7 +78,9 @@ public class GameTests
         Assert.DoesNotContain("(locked)", owned);
         Assert.Contains("Bow5", Do("bowMove right", "bowMove right"));
         Assert.StartsWith("the button", Do("bowMove right"));
-        Do("bowMove left", "bowMove left", "bowselected", "SelectionButton levels", "levelload 1", "wait 3");
+        Assert.StartsWith("shown: BowSelection, Bow2, Left, Right,", Do("BackBtn 1", "SelectionButton play", "bowMove right"));
+        Assert.StartsWith("shown: BowSelection, Bow1, Right, Select", Do("bowMove right", "bowselected", "BackBtn 2"));
+        Do("bowMove right", "bowMove right", "bowselected", "SelectionButton levels", "levelload 1", "wait 3");
         Assert.Contains("GameBow3", Do("Instructions"));
     }
 
