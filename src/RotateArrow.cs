@@ -82,7 +82,7 @@ public class rotateArrow : MonoBehaviour {
 			//adds one to the hunted counter
 			hunted++;
 			//add points on the scorecard
-			PlayerPrefs.SetInt ("duck", PlayerPrefs.GetInt ("duck") + DuckAI.Instance.score);
+			PlayerPrefs.SetInt ("duck", PlayerPrefs.GetInt ("duck") + other.gameObject.GetComponent<DuckAI>().score);
 			//adds points to score for daily goals
 			DuckGenerator.LScore += other.gameObject.GetComponent<DuckAI>().score ;
 			PlayerPrefs.SetInt ("LS", DuckGenerator.LScore);
@@ -125,7 +125,7 @@ public class rotateArrow : MonoBehaviour {
 				bow.GetComponent<bowAndArrow> ().createArrow (false);
 				Destroy (gameObject);
 				bow.GetComponent<bowAndArrow> ().setPoints (points);
-				PlayerPrefs.SetInt ("duck", PlayerPrefs.GetInt ("duck") + DuckAI.Instance.score);
+				PlayerPrefs.SetInt ("duck", PlayerPrefs.GetInt ("duck") + other.gameObject.GetComponent<DuckAI>().score);
 				//gain 5 arrows from golden ducks
 				bowAndArrow.Instance.arrows+=5;
 				//added value to reach daily goals
