@@ -39,7 +39,7 @@ public class bowAndArrow : MonoBehaviour {
 	/// </summary>
 	public void createArrow (bool hitTarget) {
 		if (arrows > 0) {
-			loadedArrow = Instantiate (arrowPrefab, transform.position, Quaternion.identity) as GameObject;
+			loadedArrow = Instantiate (arrowPrefab, transform.position, Quaternion.identity);
 			loadedArrow.transform.SetParent (transform);
 			loadedArrow.GetComponent<rotateArrow> ().setBow (gameObject);
 		}

@@ -94,7 +94,7 @@ namespace UnityEngine
     public class Object
     {
         public virtual string name { get; set; }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone((GameObject)original, position);
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position);
         /// <summary>At the end of the frame, or after t seconds of game time.</summary>
         public static void Destroy(Object obj, float t = 0) => Engine.destroys.Add(((GameObject)obj, Engine.time + t));
     }
