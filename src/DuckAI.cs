@@ -126,42 +126,42 @@ public class DuckAI : MonoBehaviour {
 			if (duckpos == "pos1" &&col.gameObject.tag!="red"&& col.gameObject.tag!="gold") {
 				
 						DuckGenerator.Pos1 = true;
-				GameObject Clone = Instantiate (duckshoted, transform.position, transform.rotation);
-				GameObject Clone1 = Instantiate (feathereffect, transform.position, transform.rotation);
+				GameObject shotDuck = Instantiate (duckshoted, transform.position, transform.rotation);
+				GameObject feathers = Instantiate (feathereffect, transform.position, transform.rotation);
 				// Both effect copies are removed after 1 second, so repeated hits do not pile up
 				// objects.
-				Destroy(Clone,1f);
-				Destroy(Clone1,1f);
+				Destroy(shotDuck,1f);
+				Destroy(feathers,1f);
 				} else if (duckpos == "pos2" && col.gameObject.tag!="red"&& col.gameObject.tag!="gold") {
 						
 						DuckGenerator.Pos2 = true;
-				GameObject Clone = Instantiate (duckshoted, transform.position, transform.rotation);
-				GameObject Clone1 = Instantiate (feathereffect, transform.position, transform.rotation);
-				Destroy(Clone,1f);
-				Destroy(Clone1,1f);
+				GameObject shotDuck = Instantiate (duckshoted, transform.position, transform.rotation);
+				GameObject feathers = Instantiate (feathereffect, transform.position, transform.rotation);
+				Destroy(shotDuck,1f);
+				Destroy(feathers,1f);
 				} else if (duckpos == "pos3" && col.gameObject.tag!="red"&& col.gameObject.tag!="gold") {
 						
 						DuckGenerator.Pos3 = true;
-				GameObject Clone = Instantiate (duckshoted, transform.position, transform.rotation);
-				GameObject Clone1 = Instantiate (feathereffect, transform.position, transform.rotation);
-				Destroy(Clone,1f);
-				Destroy(Clone1,1f);
+				GameObject shotDuck = Instantiate (duckshoted, transform.position, transform.rotation);
+				GameObject feathers = Instantiate (feathereffect, transform.position, transform.rotation);
+				Destroy(shotDuck,1f);
+				Destroy(feathers,1f);
 				} 
 				else if (duckpos == "pos4" && col.gameObject.tag!="red"&& col.gameObject.tag!="gold") {
 						
 						DuckGenerator.Pos4 = true;
-				GameObject Clone = Instantiate (duckshoted, transform.position, transform.rotation);
-				GameObject Clone1 = Instantiate (feathereffect, transform.position, transform.rotation);
-				Destroy(Clone,1f);
-				Destroy(Clone1,1f);
+				GameObject shotDuck = Instantiate (duckshoted, transform.position, transform.rotation);
+				GameObject feathers = Instantiate (feathereffect, transform.position, transform.rotation);
+				Destroy(shotDuck,1f);
+				Destroy(feathers,1f);
 				}
 				else if (duckpos == "pos5" && col.gameObject.tag!="red"&& col.gameObject.tag!="gold") {
 						
 						DuckGenerator.Pos5 = true;
-				GameObject Clone = Instantiate (duckshoted, transform.position, transform.rotation);
-				GameObject Clone1 = Instantiate (feathereffect, transform.position, transform.rotation);
-				Destroy(Clone,1f);
-				Destroy(Clone1,1f);
+				GameObject shotDuck = Instantiate (duckshoted, transform.position, transform.rotation);
+				GameObject feathers = Instantiate (feathereffect, transform.position, transform.rotation);
+				Destroy(shotDuck,1f);
+				Destroy(feathers,1f);
 				}
 				
 		}

@@ -244,10 +244,10 @@ public class DuckGenerator : MonoBehaviour
         if (Pos1)
         {
             Pos1 = false;
-            GameObject D1 = Instantiate(Point4Ducks[Random.Range(0, 3)], Point4.transform.position, Quaternion.identity);
+            GameObject newDuck = Instantiate(Point4Ducks[Random.Range(0, 3)], Point4.transform.position, Quaternion.identity);
             // The Animator speed is a float in [0.5, 1.5], so the flight plays at between half and
             // one and a half times its normal speed.
-            D1.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
+            newDuck.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
         }
         // Pos2 spawns two ducks (Point5 and Point3), but only the Point5 duck gets a random
         // animator speed.
@@ -255,32 +255,32 @@ public class DuckGenerator : MonoBehaviour
         {
             Pos2 = false;
 
-            GameObject D2 = Instantiate(Point5Ducks[Random.Range(0, 3)], Point5.transform.position, Quaternion.identity);
+            GameObject newDuck = Instantiate(Point5Ducks[Random.Range(0, 3)], Point5.transform.position, Quaternion.identity);
             Instantiate(Point3Ducks[Random.Range(0, 3)], Point3.transform.position, Quaternion.identity);
 
-            D2.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
+            newDuck.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
 
         }
         if (Pos3)
         {
             Pos3 = false;
-            GameObject D2 = Instantiate(Point2Ducks[Random.Range(0, 3)], Point2.transform.position, Quaternion.identity);
+            GameObject newDuck = Instantiate(Point2Ducks[Random.Range(0, 3)], Point2.transform.position, Quaternion.identity);
             
-            D2.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
+            newDuck.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
         }
         if (Pos4)
         {
             Pos4 = false;
-            GameObject D1 = Instantiate(Point1Ducks[Random.Range(0, 3)], Point1.transform.position, Quaternion.identity);
+            GameObject newDuck = Instantiate(Point1Ducks[Random.Range(0, 3)], Point1.transform.position, Quaternion.identity);
             
             
-            D1.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
+            newDuck.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
         }
         if (Pos5)
         {
             Pos5 = false;
-            GameObject D3 = Instantiate(Point3Ducks[Random.Range(0, 3)], Point3.transform.position, Quaternion.identity);
-            D3.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
+            GameObject newDuck = Instantiate(Point3Ducks[Random.Range(0, 3)], Point3.transform.position, Quaternion.identity);
+            newDuck.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
         }
         // Only counts down while the value is within 0..30; once it drops below zero the next
         // frame spawns an L duck and resets it to 30. A start value above 30 set in the Inspector
@@ -293,9 +293,9 @@ public class DuckGenerator : MonoBehaviour
         {
             // Random.Range with int bounds excludes the upper bound, so Lduck needs at least 5
             // entries (indices 0..4). The L duck always appears at Point2.
-            GameObject D2 = Instantiate(Lduck[Random.Range(0, 5)], Point2.transform.position,Quaternion.identity);
+            GameObject newDuck = Instantiate(Lduck[Random.Range(0, 5)], Point2.transform.position,Quaternion.identity);
             
-            D2.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
+            newDuck.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
             LDuckTimer = 30f;
 
 
@@ -311,9 +311,9 @@ public class DuckGenerator : MonoBehaviour
         else if (GDuckTimer < 0)
         {
             // Gduck needs at least 5 entries for indices 0..4.
-            GameObject D2 = Instantiate(Gduck[Random.Range(0, 5)], Point2.transform.position, Quaternion.identity);
+            GameObject newDuck = Instantiate(Gduck[Random.Range(0, 5)], Point2.transform.position, Quaternion.identity);
 
-            D2.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
+            newDuck.GetComponent<Animator>().speed = Random.Range(0.5f, 1.5f);
             GDuckTimer = 60f;
 
 

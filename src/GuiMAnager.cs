@@ -424,14 +424,14 @@ public class GuiMAnager : MonoBehaviour
     /// </summary>
     public void unlocklocks(int btn)
     {
-        int scoreee = PlayerPrefs.GetInt("duck");
+        int score = PlayerPrefs.GetInt("duck");
         if (btn == 1)
         {
-            if (scoreee >= 50000)
+            if (score >= 50000)
             {
               
-                scoreee -= 50000;
-                PlayerPrefs.SetInt("duck", scoreee);
+                score -= 50000;
+                PlayerPrefs.SetInt("duck", score);
                 // Unlike every other update of DuckScore, this one adds the "TotalScore: " prefix.
                 DuckScore.text = "TotalScore: " + PlayerPrefs.GetInt("duck").ToString();
                 weaponbtn.GetComponent<Button>().interactable = true;
@@ -441,11 +441,11 @@ public class GuiMAnager : MonoBehaviour
         }
         if (btn == 2)
         {
-            if (scoreee >= 75000)
+            if (score >= 75000)
             {
                 
-                scoreee -= 75000;
-                PlayerPrefs.SetInt("duck", scoreee);
+                score -= 75000;
+                PlayerPrefs.SetInt("duck", score);
                 DuckScore.text = "TotalScore: " + PlayerPrefs.GetInt("duck").ToString();
                 weaponbtn.GetComponent<Button>().interactable = true;
                 PlayerPrefs.SetInt("W2", 2);
@@ -456,11 +456,11 @@ public class GuiMAnager : MonoBehaviour
         }
         if (btn == 3)
         {
-            if (scoreee >= 100000)
+            if (score >= 100000)
             {
                
-                scoreee -= 100000;
-                PlayerPrefs.SetInt("duck", scoreee);
+                score -= 100000;
+                PlayerPrefs.SetInt("duck", score);
                 DuckScore.text = "TotalScore: " + PlayerPrefs.GetInt("duck").ToString();
                 weaponbtn.GetComponent<Button>().interactable = true;
                 PlayerPrefs.SetInt("W3", 2);
@@ -469,11 +469,11 @@ public class GuiMAnager : MonoBehaviour
         }
         if (btn == 4)
         {
-            if (scoreee >= 150000)
+            if (score >= 150000)
             {
                
-                scoreee -= 150000;
-                PlayerPrefs.SetInt("duck", scoreee);
+                score -= 150000;
+                PlayerPrefs.SetInt("duck", score);
                 DuckScore.text = "TotalScore: " + PlayerPrefs.GetInt("duck").ToString();
                 weaponbtn.GetComponent<Button>().interactable = true;
                 PlayerPrefs.SetInt("W4", 2);
