@@ -42,7 +42,7 @@ public class DuckGenerator : MonoBehaviour
     public AudioClip duck;
 
     /// <summary>
-    /// This is never assigned in the shown code, so Instance returns null.
+    /// This is never assigned, so Instance returns null.
     /// </summary>
     private static DuckGenerator instance = null;
     public static DuckGenerator Instance
